@@ -1,0 +1,7 @@
+namespace DalriNo
+{
+    /// <summary>
+    /// A simple delegate with nothing
+    /// </summary>
+    public delegate void AfterStopDelegate();
+}

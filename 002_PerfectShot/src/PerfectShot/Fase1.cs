@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Input;
 using DigitalRune.Geometry.Shapes;
 using DigitalRune.Physics;
 using DigitalRune.Physics.ForceEffects;
-using DigitalRune.Physics.Specialized;
 using DigitalRune.Geometry;
 using SynapseGaming.LightingSystem.Rendering;
 using SynapseGaming.LightingSystem.Editor;

@@ -116,6 +116,7 @@ namespace PerfectShot
             // PlatformContents leaves render target contents as the platform handles them, rather
             // than always discarding them on each switch.
             e.GraphicsDeviceInformation.PresentationParameters.RenderTargetUsage = RenderTargetUsage.PlatformContents;
+            e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = Math.Min(e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount, 4);
         }
 
         public static void SelectStorage()
@@ -188,7 +189,7 @@ namespace PerfectShot
 
             // The online score container writes itself last, after the two local tables, and
             // LeerDatosJuego rebuilds it from the same position.
-            ParametrosJuego.mScores.save(writer);
+            (ParametrosJuego.mScores ?? new TopScoreListContainer(2, 5000)).save(writer);
             // Closing the writer also closes the stream passed in, so the caller must not use it
             // afterwards.
             writer.Close();

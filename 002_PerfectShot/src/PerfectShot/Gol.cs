@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework;
-using DigitalRune.Geometry.Collections;
 
 namespace PerfectShot
 {

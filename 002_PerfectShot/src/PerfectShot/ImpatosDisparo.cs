@@ -56,7 +56,7 @@ namespace PerfectShot
         public void load(ContentManager Content)
         {
             this.sprite = new Sprite3D(0.05f);
-            this.disparoMancha = Content.Load<Texture2D>("Scenes/models/impactoBala");
+            this.disparoMancha = Content.Load<Texture2D>("Scenes/Models/impactoBala");
         }
         #endregion
 

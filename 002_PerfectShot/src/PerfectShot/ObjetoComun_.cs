@@ -1,8 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
-using RREngine.Render;
-using RREngine.HelperClasses;
 using DigitalRune.Physics;
 using PerfectShot;
 

@@ -27,7 +27,7 @@ namespace PerfectShot
             {
                 content = new ContentManager(ScreenManager.Game.Services, "Content");
             }
-            backgroundTexture = content.Load<Texture2D>("textures/MelroRa");
+            backgroundTexture = content.Load<Texture2D>("Textures/MelroRa");
         }
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {

@@ -8,19 +8,14 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
-using GameStateManagement;
 using Particles;
 using DigitalRune.Geometry;
 using DigitalRune.Geometry.Collisions;
 using DigitalRune.Geometry.Shapes;
 using DigitalRune.Mathematics.Algebra;
-using DigitalRune.Mathematics.Modelling;
 using DigitalRune.Mathematics.Statistics;
 using DigitalRune.Physics;
 using DigitalRune.Physics.ForceEffects;
-using DigitalRune.Physics.Joints;
-using DigitalRune.Graphics;
 using DigitalRune;
 using SynapseGaming.LightingSystem.Core;
 using SynapseGaming.LightingSystem.Rendering;
@@ -965,7 +960,7 @@ namespace PerfectShot
                         }
                         else
                         {
-                            if (_fase1.estatoFase1 == estadoFase1.inactivo)
+                            if (_fase1.estatoFase1 == estadoFase1.fin)
                             {
                                 _fase1.estatoFase1 = estadoFase1.espera;
                                 ControlFases._estadoFaseActual = EstadoFase.bonusScore;
@@ -1375,7 +1370,7 @@ namespace PerfectShot
              #endregion
         }
 
-        public override void HandleInput(GameStateManagement.InputState input)
+        public override void HandleInput(InputState input)
         {
             
             // Pauses both on the pause button and when this player's controller was connected and

@@ -41,7 +41,7 @@ namespace PerfectShot
             if (content == null)
                 content = new ContentManager(ScreenManager.Game.Services, "Content");
 
-            backgroundTexture = content.Load<Texture2D>("textures/Fondo");
+            backgroundTexture = content.Load<Texture2D>("Textures/Fondo");
         }
         public override void UnloadContent()
         {

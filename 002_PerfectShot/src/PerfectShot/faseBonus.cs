@@ -8,13 +8,8 @@ using SynapseGaming.LightingSystem.Core;
 using DigitalRune.Physics;
 using DigitalRune.Geometry;
 using DigitalRune.Geometry.Shapes;
-using DigitalRune.Physics.Constraints;
 using DigitalRune.Mathematics.Algebra;
 using Vector3 = Microsoft.Xna.Framework.Vector3;
-using BoundingBox = DigitalRune.Geometry.Shapes.BoundingBox;
-using SynapseGaming.LightingSystem.Lights;
-using DigitalRune.Graphics.Interaction;
-using DigitalRune.Physics.Constraints.ConstraintSprings;
 using DigitalRune.Physics.Materials;
 
 #endregion

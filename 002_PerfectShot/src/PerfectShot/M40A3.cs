@@ -28,7 +28,7 @@ namespace PerfectShot
             valorCentrarMiraConAire = 0.0002f;
             segundosPierdeAire = 3;
             precisionInicio = new Vector3(0.0008f, 0.0008f, 0);
-            tiempoPrecisionDisparo = 0.018f;
+            tiempoPrecisionDisparo = 0.015f;
             valorZoom = 0.1f;
 
             maximasBalas = 5;

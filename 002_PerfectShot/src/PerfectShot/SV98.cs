@@ -28,7 +28,7 @@ namespace PerfectShot
             valorCentrarMiraConAire = 0.0002f;
             segundosPierdeAire = 3;
             precisionInicio = new Vector3(0.0009f, 0.0009f, 0);
-            tiempoPrecisionDisparo = 0.02f;
+            tiempoPrecisionDisparo = 0.016f;
             // the shortest range of the four, so the weakest scope
             valorZoom = 0.15f;
 

@@ -70,9 +70,11 @@ namespace Stubs
             }
             KeyboardState keys = Keyboard.GetState();
 
-            // The trigger is squeezed gradually while Space is held, reaching full pull in one
-            // second, and springs back when it is let go.
-            rightTrigger = keys.IsKeyDown(Keys.Space) ? Math.Min(1f, rightTrigger + (float)gameTime.ElapsedGameTime.TotalSeconds) : 0f;
+            // The trigger is squeezed gradually while Space is held, as a finger would: full pull
+            // takes a second, and at most a twentieth of it between two frames. It springs back
+            // when Space is let go.
+            float squeeze = Math.Min((float)gameTime.ElapsedGameTime.TotalSeconds, 0.05f);
+            rightTrigger = keys.IsKeyDown(Keys.Space) ? Math.Min(1f, rightTrigger + squeeze) : 0f;
 
             // Axes: left X, left Y, right X, right Y, left trigger, right trigger. SDL's Y grows
             // downwards and a trigger at rest is at the axis minimum.

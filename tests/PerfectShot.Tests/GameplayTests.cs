@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using DigitalRune.Physics;
 using Particles;
 using Xunit;
 
@@ -61,6 +64,207 @@ namespace PerfectShot.Tests
             yield return (Func<bool>)(() => ControlFases._estadoFaseActual == EstadoFase.start);
             Assert.Equal(FasesDianas.bonusRonda1, ControlFases._faseDiana);
             Assert.Equal(Escenario.nivelBonus, ControlFases._escenerario);
+        }
+
+        [Fact]
+        public void InTheBonusRoundShotCansFlyOffAndAllTwelveGiveTheExtraBonus()
+        {
+            GameDriver.Play(BonusRound, 180);
+        }
+
+        static IEnumerable<object> BonusRound(GameDriver game)
+        {
+            Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode = false;
+            foreach (object step in Range.StartGame(game)) yield return step;
+            // the base stage reports that it is over
+            Range.Stage(game).estatoFase1 = estadoFase1.fin;
+            yield return (Func<bool>)(() => ControlFases._escenerario == Escenario.nivelBonus && ControlFases._estadoFaseActual == EstadoFase.start);
+            Assert.Equal(FasesDianas.bonusRonda1, ControlFases._faseDiana);
+
+            object bonus = Range.Get<object>(Range.Game(game), "_faseBonus");
+            Func<int, Vector3> can = n => Range.Get<RigidBody>(Range.Get<object>(bonus, "_lata" + n), "_rigiLata").Pose.Position.ToXna();
+            float[] x = { -0.3f, -0.1f, 0.1f, 0.3f, -2.3f, -2.1f, -1.9f, -1.7f, 2.3f, 2.1f, 1.9f, 1.7f };
+
+            // the base stage's time bonus is already in the score
+            int score = Range.Score(game);
+            foreach (object step in Range.Shoot(game, can(1))) yield return step;
+            Assert.Equal(score + 100, Range.Score(game));
+            yield return 1.0;
+            Assert.True(can(1).Z < 4, "the can flies away from the shooter");
+            Assert.InRange(can(1).Y, -1.0f, -0.98f);
+
+            for (int n = 2; n <= 12; n++)
+            {
+                foreach (object step in Range.Shoot(game, can(n))) yield return step;
+            }
+            Assert.Equal(score + 1200, Range.Score(game));
+            // all twelve: the round ends with the extra bonus, and the gol is unlocked
+            yield return (Func<bool>)(() => ControlFases._estadoFaseActual == EstadoFase.bonusScore);
+            yield return 0.5;
+            Assert.True(Range.Get<PintaScoreBonus>(Range.Game(game), "pintaScore").scoreBonus >= PintaScoreBonus.puntosLatas);
+            Assert.Equal(0, ParametrosJuego.armasBloqueadas[1]);
+            Assert.True(ParametrosJuego.dibujaLogroActivo);
+        }
+            [Fact]
+        public void PhasesFollowInOrderEachALevelUntilTheTrialShowsThePurchaseScreenAtLevelFour()
+        {
+            GameDriver.Play(Phases, 180);
+        }
+
+        static IEnumerable<object> Phases(GameDriver game)
+        {
+            foreach (object step in Range.StartGame(game)) yield return step;
+            FasesDianas[] order = { FasesDianas.bonusRonda1, FasesDianas.LevantaUna, FasesDianas.bonusRonda2, FasesDianas.LevantaTodasMovimiento, FasesDianas.bonusRonda3, FasesDianas.LevantaUnaMovimiento };
+            int[] levels = { 1, 2, 2, 3, 3, 4 };
+            for (int i = 0; i < order.Length; i++)
+            {
+                if (ControlFases._escenerario == Escenario.nivelBase)
+                {
+                    // the targets' stage reports that it is over
+                    Range.Stage(game).estatoFase1 = estadoFase1.fin;
+                }
+                else
+                {
+                    // a bonus round ends when its time is up
+                    PerfectShotGame.timeFase = TimeSpan.FromSeconds(1);
+                }
+                yield return (Func<bool>)(() => ControlFases._estadoFaseActual == EstadoFase.bonusScore);
+                yield return (Func<bool>)(() => ControlFases._estadoFaseActual == EstadoFase.start || game.Top is PruebaJuegoTerminado);
+                Assert.Equal(order[i], ControlFases._faseDiana);
+                Assert.Equal(levels[i], ParametrosJuego.level);
+                Assert.Equal(order[i].ToString().StartsWith("bonus") ? Escenario.nivelBonus : Escenario.nivelBase, ControlFases._escenerario);
+
+                if (order[i] == FasesDianas.LevantaUna)
+                {
+                    // one target at a time
+                    yield return (Func<bool>)(() => Enumerable.Range(1, 7).Count(n => Range.Standing(game, n)) == 1);
+                    yield return 0.5;
+                    Assert.Equal(1, Enumerable.Range(1, 7).Count(n => !Range.Target(game, n).estaSuelo));
+                }
+                if (order[i] == FasesDianas.LevantaTodasMovimiento)
+                {
+                    yield return (Func<bool>)(() => Range.Standing(game, 7));
+                    float x = Range.Bullseye(game, 7).X;
+                    yield return 0.5;
+                    Assert.NotEqual(x, Range.Bullseye(game, 7).X);
+                }
+            }
+            // level 4 is the end of the trial
+            yield return game.OnTop<PruebaJuegoTerminado>();
+        }
+
+        [Fact]
+        public void TheClockTurnsRedTheAmmoPanelCountsXReloadsAndAnEmptyMagazineClicks()
+        {
+            GameDriver.Play(ClockAndAmmo, 150);
+        }
+
+        static IEnumerable<object> ClockAndAmmo(GameDriver game)
+        {
+            foreach (object step in Range.StartGame(game)) yield return step;
+            Vector3 sky = new Vector3(0, 30, -40);
+            Assert.Equal(Color.White, Range.Get<Color>(Range.Game(game), "colorTiempo"));
+            PerfectShotGame.timeFase = TimeSpan.FromSeconds(40);
+            yield return null;
+            yield return null;
+            Assert.Equal(Color.White, Range.Get<Color>(Range.Game(game), "colorTiempo"));
+            PerfectShotGame.timeFase = TimeSpan.FromSeconds(25);
+            yield return null;
+            yield return null;
+            Assert.Equal(Color.Red, Range.Get<Color>(Range.Game(game), "colorTiempo"));
+            PerfectShotGame.timeFase = TimeSpan.FromSeconds(100);
+
+            // the m40a3: five rounds a magazine, 40 in all
+            Municion panel = Range.Get<Municion>(Range.Game(game), "panelMunicion");
+            Assert.Equal(new[] { 5, 35, 4 }, new[] { ValoresArma.balasCargador, ValoresArma.numeroBalasRecamara, panel.cargadoresPinta });
+            foreach (object step in Range.Shoot(game, sky)) yield return step;
+            Assert.Equal(4, ValoresArma.balasCargador);
+
+            // X reloads once the weapon's reload time has passed, taking from the reserve only
+            // what the magazine lacked
+            game.KeyDown(Keys.X);
+            yield return (Func<bool>)(() => ValoresArma.cambioCargado);
+            game.KeyUp(Keys.X);
+            DateTime reloadStarted = DateTime.Now;
+            Assert.Equal(4, ValoresArma.balasCargador);
+            yield return (Func<bool>)(() => ValoresArma.balasCargador == 5);
+            Assert.True((DateTime.Now - reloadStarted).TotalMilliseconds >= ValoresArma.tiempoRecarga);
+            Assert.Equal(new[] { 34, 3 }, new[] { ValoresArma.numeroBalasRecamara, panel.cargadoresPinta });
+
+            // an empty magazine clicks instead of firing
+            for (int i = 0; i < 5; i++)
+            {
+                foreach (object step in Range.Shoot(game, sky)) yield return step;
+            }
+            Assert.True(ValoresArma.sinBalas);
+            game.KeyDown(Keys.Space);
+            yield return (Func<bool>)(() => ValoresArma.disparaSinBalas);
+            game.KeyUp(Keys.Space);
+            Assert.Equal(0, ValoresArma.balasCargador);
+
+            // a reserve smaller than a magazine is all loaded, and the reserve stops at zero
+            ValoresArma.numeroBalasRecamara = 2;
+            foreach (object step in game.Tap(Keys.X)) yield return step;
+            yield return (Func<bool>)(() => ValoresArma.balasCargador == 2);
+            Assert.Equal(0, ValoresArma.numeroBalasRecamara);
+        }
+
+        [Fact]
+        public void RunningOutOfTimeIsGameOverWhichAfterItsWaitReturnsToTheMainMenu()
+        {
+            GameDriver.Play(OutOfTime, 120);
+        }
+
+        static IEnumerable<object> OutOfTime(GameDriver game)
+        {
+            foreach (object step in Range.StartGame(game)) yield return step;
+            PerfectShotGame.timeFase = TimeSpan.FromSeconds(2);
+            yield return (Func<bool>)(() => Range.Get<bool>(Range.Game(game), "gameOver"));
+            yield return 5.0;
+            Assert.IsType<PerfectShotGame>(game.Top);
+            yield return game.OnTop<MenuJuego>();
+            Assert.IsType<PressStart>(game.Screens.GetScreens()[0]);
+        }
+
+        [Fact]
+        public void RunningOutOfAmmoWithTargetsStandingIsGameOver()
+        {
+            GameDriver.Play(OutOfAmmo, 120);
+        }
+
+        static IEnumerable<object> OutOfAmmo(GameDriver game)
+        {
+            foreach (object step in Range.StartGame(game)) yield return step;
+            ValoresArma.numeroBalasRecamara = 0;
+            for (int i = 0; i < 4; i++)
+            {
+                foreach (object step in Range.Shoot(game, new Vector3(0, 30, -40))) yield return step;
+            }
+            Assert.False(Range.Get<bool>(Range.Game(game), "gameOver"));
+            foreach (object step in Range.Shoot(game, new Vector3(0, 30, -40))) yield return step;
+            Assert.True(Range.Get<bool>(Range.Game(game), "gameOver"));
+        }
+
+        [Fact]
+        public void TheRingsScoreByDistanceFromTheCentre()
+        {
+            GameDriver.Play(Rings, 150);
+        }
+
+        static IEnumerable<object> Rings(GameDriver game)
+        {
+            foreach (object step in Range.StartGame(game)) yield return step;
+            yield return (Func<bool>)(() => Range.Standing(game, 1) && Range.Standing(game, 7));
+            float[] offsets = { 0.085f, 0.18f, 0.22f, 0.26f, 0.35f, 0.44f, 0.48f };
+            int[] points = { 900, 700, 600, 500, 300, 100, 0 };
+            for (int i = 0; i < offsets.Length; i++)
+            {
+                int score = Range.Score(game);
+                foreach (object step in Range.Shoot(game, Range.Bullseye(game, 7 - i) + new Vector3(offsets[i], 0, 0))) yield return step;
+                Assert.Equal(points[i], Range.Score(game) - score);
+                // every shot hit, even the one that scored nothing
+                Assert.False(Range.Standing(game, 7 - i));
+            }
         }
     }
 }

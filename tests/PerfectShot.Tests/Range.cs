@@ -104,8 +104,9 @@ namespace PerfectShot.Tests
         }
 
         /// <summary>
-        /// One well-taken shot: scope, hold the breath, squeeze the trigger slowly, let go. An
-        /// empty magazine is reloaded first.
+        /// One well-taken shot: scope while holding the breath, so the sight is still, squeeze
+        /// the trigger slowly, let go of everything and wait for the recoil to pass. An empty
+        /// magazine is reloaded first.
         /// </summary>
         public static IEnumerable<object> Shoot(GameDriver game, Vector3 point)
         {
@@ -114,10 +115,10 @@ namespace PerfectShot.Tests
                 foreach (object step in game.Tap(Keys.X)) yield return step;
                 yield return (Func<bool>)(() => ValoresArma.balasCargador > 0);
             }
-            Aim(game, point);
             game.KeyDown(Keys.Z);
             game.KeyDown(Keys.LeftShift);
-            yield return 0.3;
+            yield return null;
+            yield return null;
             Aim(game, point);
             game.KeyDown(Keys.Space);
             // fired when the trigger is fully pulled; the game takes the shot on the next frame
@@ -126,8 +127,12 @@ namespace PerfectShot.Tests
             yield return null;
             game.KeyUp(Keys.Space);
             game.KeyUp(Keys.LeftShift);
-            // the recoil settles
-            yield return 0.5;
+            game.KeyUp(Keys.Z);
+            PerfectShotGame screen = Game(game);
+            object jugador = Get<object>(screen, "jugador");
+            // (the recoil stays frozen while a stage's score screen or the game over shows)
+            yield return (Func<bool>)(() => !Get<bool>(jugador, "retrocesoActivo") || ControlFases._estadoFaseActual != EstadoFase.start || Get<bool>(screen, "gameOver"));
+            yield return null;
         }
     }
 }

@@ -49,13 +49,13 @@ namespace DalriNo
 
         /// <summary>
         /// Stops syncing, at once or on the next update; afterStop, when given, is called once it
-        /// has stopped.
+        /// has stopped (at once when it was not syncing).
         /// </summary>
         public void stop(AfterStopDelegate afterStop, bool immediately)
         {
             this.afterStop = afterStop;
             stopping = true;
-            if (immediately)
+            if (immediately || !Enabled)
             {
                 finishStop();
             }
@@ -104,9 +104,12 @@ namespace DalriNo
 
         void finishStop()
         {
-            target.endSynchronization();
-            session.Dispose();
-            session = null;
+            if (session != null)
+            {
+                target.endSynchronization();
+                session.Dispose();
+                session = null;
+            }
             stopping = false;
             Enabled = false;
             if (afterStop != null)

@@ -116,7 +116,9 @@ namespace PerfectShot
             // PlatformContents leaves render target contents as the platform handles them, rather
             // than always discarding them on each switch.
             e.GraphicsDeviceInformation.PresentationParameters.RenderTargetUsage = RenderTargetUsage.PlatformContents;
-            e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = Math.Min(e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount, 4);
+            // No multisampling: the software OpenGL here offers 4 samples at most and, with them,
+            // now and then crashes while drawing.
+            e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = 0;
         }
 
         public static void SelectStorage()

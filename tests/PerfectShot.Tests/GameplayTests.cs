@@ -266,5 +266,111 @@ namespace PerfectShot.Tests
                 Assert.False(Range.Standing(game, 7 - i));
             }
         }
+            [Fact]
+        public void CambiaFaseStepsThroughEveryPhaseAndStartsAgain()
+        {
+            ControlFases controlFases = new ControlFases();
+            List<FasesDianas> phases = new List<FasesDianas>();
+            for (int i = 0; i < 10; i++)
+            {
+                controlFases.cambiaFase();
+                phases.Add(ControlFases._faseDiana);
+            }
+            Assert.Equal(new[]
+            {
+                FasesDianas.bonusRonda1, FasesDianas.LevantaUna, FasesDianas.bonusRonda2, FasesDianas.LevantaTodasMovimiento,
+                FasesDianas.bonusRonda3, FasesDianas.LevantaUnaMovimiento, FasesDianas.bonusRonda4, FasesDianas.fin,
+                FasesDianas.reinicia, FasesDianas.LevantaTodas
+            }, phases);
+        }
+
+        [Fact]
+        public void TheFullVersionsBuildingStageRaisesFiguresScoresHeadShotsAndEndsAfterItsFigures()
+        {
+            GameDriver.Play(Building, 180);
+        }
+
+        static IEnumerable<object> Building(GameDriver game)
+        {
+            Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode = false;
+            foreach (object step in Range.StartGame(game)) yield return step;
+            // as if the stages before had been played: the fourth bonus round is over
+            ParametrosJuego.level = 4;
+            ControlFases._faseDiana = FasesDianas.bonusRonda4;
+            Range.Stage(game).estatoFase1 = estadoFase1.fin;
+            yield return (Func<bool>)(() => ControlFases._escenerario == Escenario.nivelEdificio && ControlFases._estadoFaseActual == EstadoFase.start);
+            Assert.Equal(FasesDianas.fin, ControlFases._faseDiana);
+
+            EntityPose[] figures = Range.Get<EntityPose[]>(Range.Get<object>(Range.Game(game), "_fase2"), "figuras");
+            float[] heights = { 2.0f, 1.45f, 1.35f, 1.95f };
+            Func<EntityPose> standing = () => figures.FirstOrDefault(f => f.estaLevantado);
+            Func<EntityPose, float, Vector3> point = (f, y) => Range.Get<Vector3>(f, "PosicionInicio") + new Vector3(0, y, 0.15f);
+
+            // a figure left alone falls after its time
+            yield return (Func<bool>)(() => standing() != null);
+            EntityPose first = standing();
+            yield return (Func<bool>)(() => first.estaSuelo);
+
+            // a head shot scores 1000, a shot lower down 100 (each at a figure that has just risen)
+            int score = Range.Score(game);
+            EntityPose figure = null;
+            yield return (Func<bool>)(() => (figure = figures.FirstOrDefault(f => f.levantaMuñeco)) != null);
+            yield return (Func<bool>)(() => figure.estaLevantado);
+            foreach (object step in Range.Shoot(game, point(figure, heights[figure._numeroFigura - 1] - 0.08f))) yield return step;
+            Assert.Equal(score + 1000, Range.Score(game));
+            Assert.True(figure.tumbaMuñeco || figure.estaSuelo);
+            yield return (Func<bool>)(() => (figure = figures.FirstOrDefault(f => f.levantaMuñeco)) != null);
+            yield return (Func<bool>)(() => figure.estaLevantado);
+            foreach (object step in Range.Shoot(game, point(figure, 0.5f))) yield return step;
+            Assert.Equal(score + 1100, Range.Score(game));
+            Assert.Equal(19, Range.Get<int>(Range.Game(game), "totalMuñecosTirados"));
+
+            // the last figure of the stage ends it, and the game starts again from the first stage
+            Range.Set(Range.Game(game), "totalMuñecosTirados", 1);
+            yield return (Func<bool>)(() => (figure = figures.FirstOrDefault(f => f.levantaMuñeco)) != null);
+            yield return (Func<bool>)(() => figure.estaLevantado);
+            foreach (object step in Range.Shoot(game, point(figure, 0.5f))) yield return step;
+            yield return (Func<bool>)(() => ControlFases._estadoFaseActual == EstadoFase.transicionVisible);
+            Assert.Equal(FasesDianas.LevantaTodas, ControlFases._faseDiana);
+            Assert.Equal(Escenario.nivelBase, ControlFases._escenerario);
+            // past level 5 a new round starts, which unlocks the sv98 with its banner
+            Assert.Equal(2, ParametrosJuego.ronda);
+            yield return null;
+            Assert.Equal(0, ParametrosJuego.armasBloqueadas[2]);
+            Assert.True(ParametrosJuego.dibujaLogroActivo);
+        }
+
+        [Fact]
+        public void InPerfectShotModeEveryShotThatIsNotPerfectCostsALife()
+        {
+            GameDriver.Play(Lives, 150);
+        }
+
+        static IEnumerable<object> Lives(GameDriver game)
+        {
+            Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode = false;
+            foreach (object step in Range.StartGame(game, perfectShot: true)) yield return step;
+            object jugador = Range.Get<object>(Range.Game(game), "jugador");
+            Assert.Equal(3, Range.Get<int>(jugador, "vidas"));
+            yield return (Func<bool>)(() => Range.Standing(game, 7) && Range.Standing(game, 6));
+
+            foreach (object step in Range.Shoot(game, Range.Bullseye(game, 7))) yield return step;
+            Assert.Equal(3, Range.Get<int>(jugador, "vidas"));
+            foreach (object step in Range.Shoot(game, Range.Bullseye(game, 6) + new Vector3(0.2f, 0, 0))) yield return step;
+            Assert.Equal(2, Range.Get<int>(jugador, "vidas"));
+            foreach (object step in Range.Shoot(game, new Vector3(0, 30, -40))) yield return step;
+            Assert.Equal(1, Range.Get<int>(jugador, "vidas"));
+            Assert.False(Range.Get<bool>(Range.Game(game), "gameOver"));
+
+            // reaching level 3 in this mode unlocks the m82a1 with its banner
+            ParametrosJuego.level = 3;
+            yield return null;
+            yield return null;
+            Assert.Equal(0, ParametrosJuego.armasBloqueadas[3]);
+            Assert.True(ParametrosJuego.dibujaLogroActivo);
+
+            foreach (object step in Range.Shoot(game, new Vector3(0, 30, -40))) yield return step;
+            Assert.True(Range.Get<bool>(Range.Game(game), "gameOver"));
+        }
     }
 }

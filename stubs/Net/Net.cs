@@ -39,20 +39,18 @@ namespace Microsoft.Xna.Framework.Net
 
     public class NetworkGamer
     {
-        internal NetworkGamer(string gamertag, bool isLocal)
+        internal NetworkGamer(bool isLocal)
         {
-            Gamertag = gamertag;
             IsLocal = isLocal;
         }
 
-        public string Gamertag { get; private set; }
         public bool IsLocal { get; private set; }
     }
 
     public class LocalNetworkGamer : NetworkGamer
     {
         internal LocalNetworkGamer(SignedInGamer gamer)
-            : base(gamer.Gamertag, true)
+            : base(true)
         {
         }
 
@@ -84,8 +82,6 @@ namespace Microsoft.Xna.Framework.Net
 
         public IList<LocalNetworkGamer> LocalGamers { get; private set; }
 
-        public bool IsDisposed { get; private set; }
-
         public static NetworkSession Create(NetworkSessionType sessionType, IEnumerable<SignedInGamer> localGamers, int maxGamers)
         {
             return new NetworkSession(localGamers);
@@ -97,7 +93,6 @@ namespace Microsoft.Xna.Framework.Net
 
         public void Dispose()
         {
-            IsDisposed = true;
         }
     }
 }

@@ -952,8 +952,8 @@ namespace PerfectShot
                     #region updateFases
                     if (ControlFases._escenerario == Escenario.nivelBase)
                     {
-                        // Base-stage logic runs only while the stage is started. When it goes
-                        // inactive it is parked in espera and the score screen is requested, once.
+                        // Base-stage logic runs only while the stage is started. When it reports
+                        // fin it is parked in espera and the score screen is requested, once.
                         if (_fase1.estatoFase1 == estadoFase1.start)
                         {
                             _fase1.Update(elapsedTime, gameTime);

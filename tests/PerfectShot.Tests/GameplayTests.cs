@@ -80,6 +80,8 @@ namespace PerfectShot.Tests
             Range.Stage(game).estatoFase1 = estadoFase1.fin;
             yield return (Func<bool>)(() => ControlFases._escenerario == Escenario.nivelBonus && ControlFases._estadoFaseActual == EstadoFase.start);
             Assert.Equal(FasesDianas.bonusRonda1, ControlFases._faseDiana);
+            // time enough for twelve slow, careful shots
+            PerfectShotGame.timeFase = TimeSpan.FromSeconds(100);
 
             object bonus = Range.Get<object>(Range.Game(game), "_faseBonus");
             Func<int, Vector3> can = n => Range.Get<RigidBody>(Range.Get<object>(bonus, "_lata" + n), "_rigiLata").Pose.Position.ToXna();

@@ -30,6 +30,13 @@ namespace SynapseGaming.LightingSystem.Rendering
             World = Matrix.Identity;
             Visibility = ObjectVisibility.RenderedAndCastShadows;
             ObjectBoundingBox = ModelBounds(model);
+            foreach (ModelMesh mesh in model.Meshes)
+            {
+                foreach (BasicEffect effect in mesh.Effects)
+                {
+                    effect.EnableDefaultLighting();
+                }
+            }
         }
 
         public Model Model { get; private set; }
@@ -96,13 +103,6 @@ namespace SynapseGaming.LightingSystem.Rendering
             {
                 if (sceneObject.Visibility != ObjectVisibility.None)
                 {
-                    foreach (ModelMesh mesh in sceneObject.Model.Meshes)
-                    {
-                        foreach (BasicEffect effect in mesh.Effects)
-                        {
-                            effect.EnableDefaultLighting();
-                        }
-                    }
                     sceneObject.Model.Draw(sceneObject.World, sceneState.View, sceneState.Projection);
                 }
             }

@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
@@ -50,21 +51,7 @@ namespace PerfectShot
         /// </summary>
         public bool IsNewKeyPress(Keys key, PlayerIndex? controllingPlayer, out PlayerIndex playerIndex)
         {
-            if (controllingPlayer.HasValue)
-            {
-                playerIndex = controllingPlayer.Value;
-                int i = (int)playerIndex;
-                return CurrentKeyboardStates[i].IsKeyDown(key) && LastKeyboardStates[i].IsKeyUp(key);
-            }
-            for (int i = 0; i < MaxInputs; i++)
-            {
-                if (IsNewKeyPress(key, (PlayerIndex)i, out playerIndex))
-                {
-                    return true;
-                }
-            }
-            playerIndex = PlayerIndex.One;
-            return false;
+            return IsNewPress(i => CurrentKeyboardStates[i].IsKeyDown(key) && LastKeyboardStates[i].IsKeyUp(key), controllingPlayer, out playerIndex);
         }
 
         /// <summary>
@@ -72,16 +59,25 @@ namespace PerfectShot
         /// </summary>
         public bool IsNewButtonPress(Buttons button, PlayerIndex? controllingPlayer, out PlayerIndex playerIndex)
         {
+            return IsNewPress(i => CurrentGamePadStates[i].IsButtonDown(button) && LastGamePadStates[i].IsButtonUp(button), controllingPlayer, out playerIndex);
+        }
+
+        /// <summary>
+        /// Asks pressedBy about the controlling player, or about each player in turn when there
+        /// is none.
+        /// </summary>
+        bool IsNewPress(Func<int, bool> pressedBy, PlayerIndex? controllingPlayer, out PlayerIndex playerIndex)
+        {
             if (controllingPlayer.HasValue)
             {
                 playerIndex = controllingPlayer.Value;
-                int i = (int)playerIndex;
-                return CurrentGamePadStates[i].IsButtonDown(button) && LastGamePadStates[i].IsButtonUp(button);
+                return pressedBy((int)playerIndex);
             }
             for (int i = 0; i < MaxInputs; i++)
             {
-                if (IsNewButtonPress(button, (PlayerIndex)i, out playerIndex))
+                if (pressedBy(i))
                 {
+                    playerIndex = (PlayerIndex)i;
                     return true;
                 }
             }

@@ -120,7 +120,7 @@ namespace PerfectShot
 
         public override void Draw(GameTime gameTime)
         {
-            foreach (GameScreen screen in screens.ToArray())
+            foreach (GameScreen screen in screens)
             {
                 if (screen.ScreenState != ScreenState.Hidden)
                 {

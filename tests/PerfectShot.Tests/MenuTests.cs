@@ -24,7 +24,7 @@ namespace PerfectShot.Tests
 
         static IEnumerable<object> MainMenu(GameDriver game)
         {
-            foreach (object step in ToMainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             Assert.Equal(0, Selected(game));
             foreach (object step in game.Tap(Keys.Up)) yield return step;
             Assert.Equal(6, Selected(game));
@@ -62,7 +62,7 @@ namespace PerfectShot.Tests
 
         static IEnumerable<object> Modes(GameDriver game)
         {
-            foreach (object step in ToMainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in game.Tap(Keys.Enter)) yield return step;
             yield return game.OnTop<MenuModoJuego>();
             int lineSpacing = game.Screens.Font.LineSpacing;
@@ -95,7 +95,7 @@ namespace PerfectShot.Tests
 
         static IEnumerable<object> Weapons(GameDriver game)
         {
-            foreach (object step in ToMainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in game.Tap(Keys.Enter)) yield return step;
             yield return game.OnTop<MenuModoJuego>();
             foreach (object step in game.Tap(Keys.Enter)) yield return step;
@@ -149,7 +149,7 @@ namespace PerfectShot.Tests
 
         static IEnumerable<object> ScoreBoard(GameDriver game)
         {
-            foreach (object step in ToMainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in Choose(game, 1)) yield return step;
             yield return game.OnTop<MenuScoreBoart>();
             GameScreen board = game.Top;
@@ -184,7 +184,7 @@ namespace PerfectShot.Tests
 
         static IEnumerable<object> Sound(GameDriver game)
         {
-            foreach (object step in ToMainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in Choose(game, 2)) yield return step;
             yield return game.OnTop<MenuOptions>();
             foreach (object step in game.Tap(Keys.Enter)) yield return step;
@@ -237,7 +237,7 @@ namespace PerfectShot.Tests
 
         static IEnumerable<object> Options(GameDriver game)
         {
-            foreach (object step in ToMainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in Choose(game, 2)) yield return step;
             yield return game.OnTop<MenuOptions>();
             GameScreen options = game.Top;
@@ -279,7 +279,7 @@ namespace PerfectShot.Tests
 
         static IEnumerable<object> OtherGamesAndCredits(GameDriver game)
         {
-            foreach (object step in ToMainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in Choose(game, 3)) yield return step;
             yield return game.OnTop<ScreenOtherGames>();
             foreach (Keys key in new[] { Keys.Right, Keys.Right, Keys.Left, Keys.Enter })
@@ -309,7 +309,7 @@ namespace PerfectShot.Tests
 
         static IEnumerable<object> Buy(GameDriver game)
         {
-            foreach (object step in ToMainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in Choose(game, 5)) yield return step;
             yield return game.OnTop<PruebaJuegoTerminado>();
             // Nobody is signed in: A buys nothing.
@@ -331,7 +331,7 @@ namespace PerfectShot.Tests
 
         static IEnumerable<object> Exit(GameDriver game)
         {
-            foreach (object step in ToMainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in Choose(game, 6)) yield return step;
             // The script only ends, and the test only passes, when the program ends first.
             yield return (Func<bool>)(() => false);
@@ -372,16 +372,6 @@ namespace PerfectShot.Tests
             foreach (object step in HoldUntil<MenuJuego>(game, Keys.Enter)) yield return step;
             Assert.True(sawLoading);
             Assert.Equal(new[] { typeof(PressStart), typeof(MenuJuego) }, game.Screens.GetScreens().Select(s => s.GetType()));
-        }
-
-        /// <summary>
-        /// From the splash screens to the main menu.
-        /// </summary>
-        static IEnumerable<object> ToMainMenu(GameDriver game)
-        {
-            yield return game.OnTop<PressStart>();
-            foreach (object step in game.Tap(Keys.Enter)) yield return step;
-            yield return game.OnTop<MenuJuego>();
         }
 
         /// <summary>

@@ -69,13 +69,21 @@ namespace PerfectShot.Tests
         }
 
         /// <summary>
-        /// From the start screen to a started game, through the menus.
+        /// From the splash screens to the main menu.
         /// </summary>
-        public static IEnumerable<object> StartGame(GameDriver game, bool perfectShot = false, int weaponsRight = 0)
+        public static IEnumerable<object> ToMainMenu(GameDriver game)
         {
             yield return game.OnTop<PressStart>();
             foreach (object step in game.Tap(Keys.Enter)) yield return step;
             yield return game.OnTop<MenuJuego>();
+        }
+
+        /// <summary>
+        /// From the start screen to a started game, through the menus.
+        /// </summary>
+        public static IEnumerable<object> StartGame(GameDriver game, bool perfectShot = false, int weaponsRight = 0)
+        {
+            foreach (object step in ToMainMenu(game)) yield return step;
             foreach (object step in game.Tap(Keys.Enter)) yield return step;
             yield return game.OnTop<MenuModoJuego>();
             if (perfectShot)

@@ -206,7 +206,7 @@ namespace PerfectShot.Tests
             {
                 ParametrosJuego.ScoreLocal.Add(Local("L" + i, i * 1000, 0));
             }
-            foreach (object step in MainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in PlayToGameOver(game, "NORMAL", 5500)) yield return step;
 
             Assert.True(File.Exists(SaveFile));
@@ -247,7 +247,7 @@ namespace PerfectShot.Tests
             ParametrosJuego.mScores.addEntry(1, Entry("Tag", 30), null);
             ParametrosJuego.ScoreLocal.Add(Local("Tag", 500, 0));
             ParametrosJuego.ScoreLocalPerfecShot.Add(Local("Tag", 300, 3));
-            foreach (object step in MainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in Open<MenuScoreBoart>(game, "Score Board")) yield return step;
             MenuScoreBoart board = game.Screen<MenuScoreBoart>();
             Func<TopScoreEntry[]> page = () => Range.Get<TopScoreEntry[]>(board, "page");
@@ -305,7 +305,7 @@ namespace PerfectShot.Tests
             Game1.salvaDatosJuego(File.Create(SaveFile));
             Reset();
 
-            foreach (object step in MainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in PickMode(game, "NORMAL")) yield return step;
             AssertSaved();
 
@@ -351,7 +351,7 @@ namespace PerfectShot.Tests
 
         static IEnumerable<object> TrialSavesNothing(GameDriver game)
         {
-            foreach (object step in MainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in Open<MenuOptions>(game, "Options")) yield return step;
             foreach (object step in Highlight(game, "invert axis")) yield return step;
             foreach (object step in Go<MenuJuego>(game, Keys.Right, Keys.Back)) yield return step;
@@ -372,7 +372,7 @@ namespace PerfectShot.Tests
         static IEnumerable<object> SaveBeforePick(GameDriver game)
         {
             Guide.IsTrialMode = false;
-            foreach (object step in MainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in Open<MenuOptions>(game, "Options")) yield return step;
             foreach (object step in Highlight(game, "invert axis")) yield return step;
             foreach (object step in Go<MenuJuego>(game, Keys.Right, Keys.Back)) yield return step;
@@ -408,7 +408,7 @@ namespace PerfectShot.Tests
             OnlineDataSyncManager manager = ParametrosJuego.mSyncManager;
 
             // the trial does not sync
-            foreach (object step in MainMenu(game)) yield return step;
+            foreach (object step in Range.ToMainMenu(game)) yield return step;
             foreach (object step in PickMode(game, "NORMAL")) yield return step;
             Assert.False(manager.Enabled);
 
@@ -532,12 +532,6 @@ namespace PerfectShot.Tests
             {
                 foreach (object step in game.Tap(key)) yield return step;
             }
-        }
-
-        static IEnumerable<object> MainMenu(GameDriver game)
-        {
-            yield return game.OnTop<PressStart>();
-            foreach (object step in Go<MenuJuego>(game, Keys.Enter)) yield return step;
         }
 
         /// <summary>

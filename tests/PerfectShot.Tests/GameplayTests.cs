@@ -266,6 +266,16 @@ namespace PerfectShot.Tests
                 Assert.Equal(points[i], Range.Score(game) - score);
                 // every shot hit, even the one that scored nothing
                 Assert.False(Range.Standing(game, 7 - i));
+                if (i == 0)
+                {
+                    // hit again while it rises, the same target still scores by its rings
+                    EntityDiana diana = Range.Target(game, 7);
+                    yield return (Func<bool>)(() => diana.estaSuelo);
+                    score = Range.Score(game);
+                    foreach (object step in Range.Shoot(game, Range.Bullseye(game, 7), () => { diana._anguloDiana = 35; diana.levantaDiana = true; })) yield return step;
+                    Assert.True(diana.tumbaDiana || diana.estaSuelo);
+                    Assert.True(Range.Score(game) > score);
+                }
             }
         }
             [Fact]

@@ -114,9 +114,9 @@ namespace PerfectShot.Tests
         /// <summary>
         /// One well-taken shot: scope while holding the breath, so the sight is still, squeeze
         /// the trigger slowly, let go of everything and wait for the recoil to pass. An empty
-        /// magazine is reloaded first.
+        /// magazine is reloaded first. nearlyPulled, when given, runs a few frames before the shot.
         /// </summary>
-        public static IEnumerable<object> Shoot(GameDriver game, Vector3 point)
+        public static IEnumerable<object> Shoot(GameDriver game, Vector3 point, Action nearlyPulled = null)
         {
             if (ValoresArma.balasCargador == 0 && ValoresArma.numeroBalasRecamara > 0)
             {
@@ -129,6 +129,11 @@ namespace PerfectShot.Tests
             yield return null;
             Aim(game, point);
             game.KeyDown(Keys.Space);
+            if (nearlyPulled != null)
+            {
+                yield return (Func<bool>)(() => GamePad.GetState(PlayerIndex.One).Triggers.Right >= 0.95f);
+                nearlyPulled();
+            }
             // fired when the trigger is fully pulled; the game takes the shot on the next frame
             yield return (Func<bool>)(() => ValoresArma.sueltaGatillo || ValoresArma.sinBalas);
             yield return null;

@@ -424,6 +424,13 @@ namespace PerfectShot.Tests
             foreach (object step in PickAgain(game)) yield return step;
             Assert.True(manager.Enabled);
 
+            // another LIVE profile: the sync starts again, for that profile
+            object session = Range.Get<object>(manager, "session");
+            Gamer.SignedInGamers[PlayerIndex.One] = new SignedInGamer("Other", true);
+            foreach (object step in PickAgain(game)) yield return step;
+            Assert.True(manager.Enabled);
+            Assert.NotSame(session, Range.Get<object>(manager, "session"));
+
             // turning sharing off in Options stops it
             foreach (object step in Go<MenuModoJuego>(game, Keys.Back)) yield return step;
             foreach (object step in Go<MenuJuego>(game, Keys.Back)) yield return step;
@@ -436,8 +443,11 @@ namespace PerfectShot.Tests
             Assert.False(manager.Enabled);
             Assert.False(manager.isStopping());
 
-            // and with sharing off a pick does not start it
+            // and with sharing off a pick does not start it, by this or another LIVE profile
             foreach (object step in PickMode(game, "NORMAL")) yield return step;
+            Assert.False(manager.Enabled);
+            Gamer.SignedInGamers[PlayerIndex.One] = new SignedInGamer("Third", true);
+            foreach (object step in PickAgain(game)) yield return step;
             Assert.False(manager.Enabled);
         }
 

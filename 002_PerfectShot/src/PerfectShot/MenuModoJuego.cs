@@ -273,9 +273,14 @@ namespace PerfectShot
                             }
                         }
                         //se acaba de cambiar de jugador se aseguran los privilegios necesarios
-                        if (ParametrosJuego.signedJugador.IsSignedInToLive && ParametrosJuego.signedJugador.Privileges.AllowOnlineSessions)
+                        if (ParametrosJuego.compartirPuntuaciones && ParametrosJuego.signedJugador.IsSignedInToLive && ParametrosJuego.signedJugador.Privileges.AllowOnlineSessions)
                         {
                             ParametrosJuego.GamerTagPermitidoP2P = true;//gamer tag con privilegio para intercambiar puntuaciones
+                            //si se sincronizaba con el jugador anterior se para, para iniciarlo con este
+                            if (!ParametrosJuego.mSyncManager.isStopping() && ParametrosJuego.mSyncManager.Enabled)
+                            {
+                                ParametrosJuego.mSyncManager.stop(null, true);
+                            }
                             //si esta parado se inicia el sync
                             if (!ParametrosJuego.mSyncManager.isStopping() && !ParametrosJuego.mSyncManager.Enabled)
                             {

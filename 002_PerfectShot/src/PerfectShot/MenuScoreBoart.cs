@@ -340,7 +340,7 @@ namespace PerfectShot
 
             if (actualEstado.ThumbSticks.Left.Y > 0)
             {
-                if (actualEstado.ThumbSticks.Left.Y == 0)
+                if (antiguoEstado.ThumbSticks.Left.Y == 0)
                 {
                     if (ParametrosJuego.mScores != null && tipoTabla != TipoTabla.local)
                     {
@@ -367,7 +367,7 @@ namespace PerfectShot
 
             if (actualEstado.ThumbSticks.Left.Y < 0)
             {
-                if (actualEstado.ThumbSticks.Left.Y == 0)
+                if (antiguoEstado.ThumbSticks.Left.Y == 0)
                 {
                     if (ParametrosJuego.mScores != null && tipoTabla != TipoTabla.local)
                     {

@@ -29,6 +29,11 @@ namespace PerfectShot
             }
             backgroundTexture = content.Load<Texture2D>("Textures/MelroRa");
         }
+
+        public override void UnloadContent()
+        {
+            content.Unload();
+        }
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
             // The timer only runs once the component splash has completed, so the two splashes do

@@ -331,7 +331,7 @@ namespace PerfectShot
             dibujarLogro.load(content);
             
             #region cargaSynapseContenidos
-                if (ControlFases._escenerario == Escenario.nivelBase || ControlFases._escenerario == Escenario.nivelBase)
+                if (ControlFases._escenerario == Escenario.nivelBase || ControlFases._escenerario == Escenario.nivelBonus)
             {
                 sceneInterface.Submit(sceneBase);
             }
@@ -470,6 +470,7 @@ namespace PerfectShot
             sceneBase = null;
             sceneEdificio.Dispose();
             sceneEdificio = null;
+            ScreenManager.Game.Components.Remove(impactosParticulas);
             impactosParticulas = null;
             panelMunicion = null;
             dibujaPerfect = null;
@@ -1853,6 +1854,7 @@ namespace PerfectShot
 
                         posicionColision = PosicionLocalColison.ToXna();
                         posicionImpacto = posicionColision;
+                        posicionColision -= new Vector3(0f, 1.447f, 0f);
                         colision = true;
 
                         jugador.disparo = false;

@@ -63,6 +63,7 @@ namespace PerfectShot
         /// </summary>
         public override void UnloadContent()
         {
+            content.Unload();
             base.UnloadContent();
         }
 

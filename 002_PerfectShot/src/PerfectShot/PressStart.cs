@@ -83,10 +83,10 @@ namespace PerfectShot
                 else
                 {
                     //si el jugador no esta conectado a xbox live el multijugador online
+                    //no esta activo
+                    ParametrosJuego.GamerTagPermitidoP2P = false;
                     if (ParametrosJuego.NombreGamertagJugador == "")
                     {
-                        //no esta activo
-                        ParametrosJuego.GamerTagPermitidoP2P = false;
                         //asignamos el gamertag como Guest
                         ParametrosJuego.NombreGamertagJugador = "Guest";
                     }

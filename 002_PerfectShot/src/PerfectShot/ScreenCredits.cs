@@ -32,6 +32,11 @@ namespace PerfectShot
             botonB = content.Load<Texture2D>("Textures/BotonB");
         }
 
+        public override void UnloadContent()
+        {
+            content.Unload();
+        }
+
         /// <summary>
         /// Event for when a control is selected.
         /// </summary>

@@ -35,6 +35,11 @@ namespace PerfectShot
             botonB = content.Load<Texture2D>("Textures/BotonB");
         }
 
+        public override void UnloadContent()
+        {
+            content.Unload();
+        }
+
         public override void HandleInput(InputState input)
         {
             // Left and right both toggle the page, which works because there are only two pages.
